@@ -49,7 +49,7 @@ public class Level
         Gazer.FieldOfView = 60;
         Gazer.speed = 4;
         Gazer.PointHolder = points;
-        GameObject cone = Place(0, 5, gazer);
+        GameObject cone = Place(0, 4, gazer);
         cone.AddComponent<MeshFilter>();
         View = cone.AddComponent<ViewMesh>();
         SetField(View, "meshRes", 0.5f);

@@ -81,7 +81,7 @@ public class GameTests
         Assert.Equal(31, mesh.vertices.Length);
         Assert.Equal(29 * 3, mesh.triangles.Length);
         Assert.Equal(new[] { 2, 1, 0 }, mesh.triangles[..3]);
-        Assert.Equal(-5.5f, mesh.vertices[16].y, 3);
+        Assert.Equal(-4.5f, mesh.vertices[16].y, 3);
     }
 
     [Fact]
