@@ -61,7 +61,7 @@ public class ViewMesh : MonoBehaviour
             }
             
             Vector3 dir = DirFromAngle(angle);
-            hit = Physics2D.Raycast(transform.position, dir, float.PositiveInfinity, (int)PenguinManager.Instance.gazerLayerMask);
+            hit = Physics2D.Raycast(transform.position, dir, float.PositiveInfinity, PenguinManager.Instance.gazerLayerMask);
             Vector3 point;
             if (hit.collider != null)
             {
