@@ -36,7 +36,7 @@ public class PatrollingGazer : Gazer
         transform.position = Vector3.SmoothDamp(transform.position, Points[moveTowardsPoint].position, ref alteringVelocity, 0.3f, speed, Time.fixedDeltaTime);
 
         // Change index if we're close enough
-        if (Mathf.Abs(Vector3.Distance(transform.position, Points[moveTowardsPoint].position)) <= 0.5f)
+        if (Vector3.Distance(transform.position, Points[moveTowardsPoint].position) <= 0.5f)
         {
             // Points form a loop. With 4 points at index 0, the last point is 3 and the next is 1.
             int lastPosition = moveTowardsPoint - 1;

@@ -48,7 +48,6 @@ public struct Vector3 {
 
 public static class Mathf {
     public const float Deg2Rad = (float)(Math.PI / 180);
-    public static float Abs(float f) => Math.Abs(f);
     public static float Cos(float f) => (float)Math.Cos(f);
     public static float Sin(float f) => (float)Math.Sin(f);
     public static int RoundToInt(float f) => (int)Math.Round(f);
